@@ -54,3 +54,17 @@ public class ButtonAD : MonoBehaviour
         m_Type = ClickType.Null;
     }
 }
+
+public enum ClickType
+{
+    Null,
+    T1,
+    T2,
+    T3,
+    T4,
+    T5,
+    T6,
+    T7,
+    T8,
+    T9
+}

@@ -12,6 +12,11 @@ public enum GameState
     Win
 }
 
+public enum LevelType
+{
+    theWorld
+}
+
 public class GameManager : Singleton<GameManager>
 {
     public delegate void OnGameStateChangeAction(GameState previous, GameState current);
@@ -137,9 +142,11 @@ public class GameManager : Singleton<GameManager>
 
     public void Revive()
     {
+        SDKManager.Instance.OnRewardShow(() => CompleteMethod2(true, "SDKManager"));
     }
     public void WatchAd()
     {
+        SDKManager.Instance.OnRewardShow(() => CompleteMethod(true, "SDKManager"));
     }
     private void CompleteMethod2(bool completed, string advertiser)
     {

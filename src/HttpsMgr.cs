@@ -15,7 +15,7 @@ public class HttpsMgr : MonoBehaviour
 
     public AdSwitchData adData;
 
-    string url = "https://backend.example/index.php/getNewSwitch?";
+    [SerializeField] string url = "https://backend.example/index.php/getNewSwitch?";
 
     private void Awake()
     {

@@ -62,3 +62,13 @@ public class LifeShowAD : MonoBehaviour
             SDKManager.Instance.RequestAds(AdType.ShowNativeInterstitialAd, m_ADIndex);
     }
 }
+
+public enum LifeType
+{
+    AWAKE,
+    ONENABLE,
+    START,
+    UPDATE,
+    ONDISABLE,
+    ONDESTROY
+}
