@@ -6,7 +6,7 @@ using static Example.Build;
 namespace Example
 {
     /// <summary>The scenes, built in code as their scene files would hold them.</summary>
-    static class Scenes
+    public static class Scenes
     {
         public static AudioMixer Mixer;
 
@@ -18,7 +18,11 @@ namespace Example
             Engine.AddScene("Game2BallMain", Game2BallMain);
         }
 
-        static void Begin() => Panels.Clear();
+        static void Begin()
+        {
+            Panels.Clear();
+            Lists.Clear();
+        }
 
         static void Splash(string backendUrl)
         {
@@ -106,7 +110,7 @@ namespace Example
             C<Generator>("Generator", "obstacles", new[] { desk, metal }, "finishPrefab", finish, "sPosition", Obj("SpawnPoint").At(0, 0, 5).transform, "nObjectsLive", 8);
             Obj("Platform1");
             Obj("Platform2").At(0, 0, 20);
-            Obj("Objects");
+            Listed("Objects");
 
             // The shops, sharing the player's knife holder.
             var knifeShop = Shop<KnifeShopManager>("KnifeShop", "Knives", shopItem);
@@ -181,7 +185,7 @@ namespace Example
             C<TIP>("ShopCanvas");
             Panel("ShopCanvas/Panel");
             var shop = C<scr_Shop>("ShopCanvas/Panel/Shop", "pref_skins", skins, "pref_shopButton", shopButton, "tr_parent", Obj("ShopCanvas/Panel/Items").transform,
-                "obj_shopCam", Obj("ShopCam"), "obj_otherCanvas", Obj("Canvas"), "tr_player", Obj("Player/Skins").transform,
+                "obj_shopCam", Obj("ShopCam"), "obj_otherCanvas", Obj("Canvas"), "tr_player", Listed("Player/Skins").transform,
                 "txt_name", C<Text>("ShopCanvas/Panel/Name"), "spr_select", Sprite("select"), "spr_buy", Sprite("buy"));
             C<Text>("ShopCanvas/Panel/Name/Shadow");
             C<UpdateValue>(C<Text>("ShopCanvas/Panel/Gems").gameObject);
@@ -215,7 +219,7 @@ namespace Example
 
             // A wall sliding across the Player and a box; a vacuum with a ball inside it.
             C<BoxCollider>(Obj("Wall"), "isTrigger", true, "size", V(1, 2, 1));
-            C<scr_wall>("Wall", "ps", C<ParticleSystem>("Wall/Particles"));
+            C<scr_wall>("Wall", "ps", C<ParticleSystem>("WallParticles"));
             C<BoxCollider>(Panel("Box").At(-2, 0, 0), "size", V(0.5f, 0.5f, 0.5f));
             C<BoxCollider>(Obj("Vacuum").At(0, 0, 10), "isTrigger", true, "size", V(6, 2, 6));
             C<scr_Staubsauger>("Vacuum");

@@ -17,7 +17,7 @@ using Xunit;
 /// </summary>
 public abstract class Play : IDisposable
 {
-    readonly string prefs = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
+    protected readonly string prefs = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
     readonly StringWriter log = new StringWriter();
     readonly TextWriter console = Console.Out;
 
@@ -36,6 +36,13 @@ public abstract class Play : IDisposable
         Do("frames 60");
     }
 
+    /// <summary>Goes from the knife game through the menu to the ball game.</summary>
+    protected void Ball()
+    {
+        Knife();
+        Do("click Canvas/Home", "frames 2", "click Canvas/Game1", "frames 2");
+    }
+
     protected void Restart()
     {
         Program.Stop();
@@ -47,10 +54,15 @@ public abstract class Play : IDisposable
         foreach (var c in commands) Program.Do(c);
     }
 
-    protected static GameObject Find(string path) => Program.Find(path);
-    protected static string Text(string path) => Find(path).GetComponent<Text>().text;
+    /// <summary>The object at the path as `screen` writes it, shown or not.</summary>
+    protected static GameObject Get(string path) => Engine.All().First(g => Program.PathOf(g) == path);
+    protected static bool Shown(string path) => Get(path).activeInHierarchy;
+    protected static string Text(string path) => Get(path).GetComponent<Text>().text;
+    protected static string Scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
     protected static Player Player => UnityEngine.Object.FindObjectOfType<Player>();
-    protected static Animator UI => Find("Canvas/UI").GetComponent<Animator>();
+    protected static Animator UI => Get("Canvas/UI").GetComponent<Animator>();
+    protected static Knife PlayerKnife => Player.GetComponentInChildren<Knife>();
+    protected static bool Whole => Program.Children(PlayerKnife.gameObject).Any(c => c.name == "Whole" && c.activeSelf);
 
     /// <summary>Holds the knife down, lifting it before the obstacles of the given tags, until done or out of frames.</summary>
     protected void Slice(Func<bool> done, params string[] avoid)
@@ -59,7 +71,7 @@ public abstract class Play : IDisposable
         for (int f = 0; f < 3000 && !done(); f++)
         {
             float z = Player.transform.position.z;
-            bool danger = Program.Children(Find("Objects")).Any(o => avoid.Contains(o.tag) && o.transform.position.z - z > 0.2f && o.transform.position.z - z < 2.2f);
+            bool danger = Program.Children(Get("Objects")).Any(o => avoid.Contains(o.tag) && o.transform.position.z - z > 0.2f && o.transform.position.z - z < 2.2f);
             if (danger == held)
             {
                 Do(danger ? "up" : "down");
