@@ -8,6 +8,16 @@ using Xunit;
 
 public class KnifeGameTests : Play
 {
+    /// <summary>The first aim is full at the goal and not one point before.</summary>
+    static void AssertGoal(int goal)
+    {
+        var aim = Get("Canvas/HUD/Aims/AimHolder(Clone)").GetComponent<AimHolder>();
+        aim.Points = goal - 1;
+        Assert.False(aim.IsFull);
+        aim.Points = goal;
+        Assert.True(aim.IsFull);
+    }
+
     [Fact]
     public void Splash_wipes_the_first_launch_once_asks_the_backend_then_loads_the_knife_game()
     {
@@ -54,10 +64,7 @@ public class KnifeGameTests : Play
         var aims = Program.Children(Get("Canvas/HUD/Aims")).Select(a => a.GetComponent<AimHolder>()).ToList();
         Assert.Equal(3, aims.Count);
         Assert.All(aims, a => Assert.Contains(a.transform.GetChild(1).GetComponent<Image>().sprite.name, new[] { "Apple", "Meat" }));
-        aims[0].Points = 29;
-        Assert.False(aims[0].IsFull);
-        aims[0].Points = 30;
-        Assert.True(aims[0].IsFull);
+        AssertGoal(30);
         Assert.Contains(Get("Theme/Background").GetComponent<SpriteRenderer>().sprite.name, new[] { "sky", "sunset" });
         Assert.Equal("500", Text("Canvas/Money"));
         Assert.Equal("Knife 1(Clone)", PlayerKnife.name);
@@ -70,11 +77,7 @@ public class KnifeGameTests : Play
     {
         File.WriteAllText(prefs, "{\"DelAllData\":\"i:1\",\"level\":\"i:15\"}");
         Knife();
-        var aim = Get("Canvas/HUD/Aims/AimHolder(Clone)").GetComponent<AimHolder>();
-        aim.Points = 159;
-        Assert.False(aim.IsFull);
-        aim.Points = 160;
-        Assert.True(aim.IsFull);
+        AssertGoal(160);
     }
 
     [Fact]
@@ -230,11 +233,7 @@ public class KnifeGameTests : Play
         Assert.All(Program.Children(Get("Canvas/HUD/Aims")), aim => Assert.Equal(30, aim.GetComponent<AimHolder>().Points));
         Do("click Canvas/UI/Win/Next", "frames 2");
         Assert.Equal("关卡 2", Text("Canvas/Level"));
-        var next = Get("Canvas/HUD/Aims/AimHolder(Clone)").GetComponent<AimHolder>();
-        next.Points = 39;
-        Assert.False(next.IsFull);
-        next.Points = 40;
-        Assert.True(next.IsFull);
+        AssertGoal(40);
     }
 
     [Fact]

@@ -22,7 +22,7 @@ namespace UnityEngine
         public bool isTrigger;
 
         /// <summary>The nearest Rigidbody on this object or up its parents.</summary>
-        public Rigidbody attachedRigidbody
+        internal Rigidbody attachedRigidbody
         {
             get
             {
@@ -64,7 +64,8 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     BoxCollider a = colliders[i], b = colliders[j];
-                    if ((!a.isTrigger && !b.isTrigger) || !Overlap(a, b)) continue;
+                    // Colliders of one Rigidbody never meet each other.
+                    if ((!a.isTrigger && !b.isTrigger) || !Overlap(a, b) || (a.attachedRigidbody is Rigidbody rb && rb == b.attachedRigidbody)) continue;
                     var key = (Math.Min(a.id, b.id), Math.Max(a.id, b.id));
                     now.Add(key);
                     events.Add((a, b, touching.Contains(key) ? "OnTriggerStay" : "OnTriggerEnter"));

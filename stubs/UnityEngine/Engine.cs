@@ -37,6 +37,9 @@ namespace UnityEngine
             scenes.Clear();
             assets.Clear();
             frame = 0;
+            running = false;
+            keys.Clear();
+            mouseUp = false;
             QuitRequested = false;
             PlayerPrefs.Load(prefsFile);
         }
@@ -76,6 +79,12 @@ namespace UnityEngine
 
         public static void Load(string name)
         {
+            if (!scenes.ContainsKey(name))
+            {
+                Debug.LogError("Scene '" + name + "' couldn't be loaded: it was not registered.");
+                pendingScene = null;
+                return;
+            }
             Unload();
             sceneName = name;
             running = false;
@@ -181,6 +190,8 @@ namespace UnityEngine
         internal static void RefreshOne(MonoBehaviour mb)
         {
             if (!running || mb.destroyed || mb.gameObject.asset) return;
+            // Deactivating an object ends its coroutines.
+            if (!mb.gameObject.activeInHierarchy) routines.RemoveAll(r => r.owner == mb);
             if (mb.gameObject.activeInHierarchy && !mb.awoken)
             {
                 mb.awoken = true;
@@ -243,7 +254,7 @@ namespace UnityEngine
         {
             foreach (var r in routines.ToList())
             {
-                if (r.owner.destroyed || !r.owner.gameObject.activeInHierarchy) routines.Remove(r);
+                if (r.owner.destroyed) routines.Remove(r);
                 else if (r.frame != frame && Time.time >= r.wake && !Advance(r)) routines.Remove(r);
             }
             foreach (var i in invokes.Where(i => i.time <= Time.time).ToList())
