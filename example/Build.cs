@@ -23,7 +23,7 @@ namespace Example
             GameObject g = under;
             foreach (var name in path.Split('/'))
             {
-                var next = (g == null ? Engine.All().Where(x => x.transform.parent == null) : Program.Children(g)).FirstOrDefault(x => x.name == name);
+                var next = Program.Children(g).FirstOrDefault(x => x.name == name);
                 if (next == null)
                 {
                     next = new GameObject(name);

@@ -53,10 +53,10 @@ public class BallGameTests : Play
     [Fact]
     public void Accepting_the_privacy_policy_hides_it_for_good()
     {
-        string output = Run(ToBallGame.Concat(new[] { "screen", "click Canvas/Privacy/Policy", "click Canvas/Privacy/Accept", "screen" }).ToArray());
-        Assert.Contains("panel Canvas/Privacy: on", output.Split("--- screen")[1]);
-        Assert.Contains("OpenURL https://privacy.example/policy", output);
-        Assert.Contains("panel Canvas/Privacy: off", output.Split("--- screen")[2]);
+        var screens = Screens("screen", "click Canvas/Privacy/Policy", "click Canvas/Privacy/Accept", "screen");
+        Assert.Contains("panel Canvas/Privacy: on", screens[0]);
+        Assert.Contains("OpenURL https://privacy.example/policy", screens[0]);
+        Assert.Contains("panel Canvas/Privacy: off", screens[1]);
         Assert.Contains("panel Canvas/Privacy: off", Screens("frames 1", "screen")[0]);
     }
 

@@ -120,6 +120,9 @@ namespace UnityEngine
             if (pendingScene != null) Load(pendingScene);
         }
 
+        /// <summary>The scene's objects that have no parent.</summary>
+        public static List<GameObject> Roots() => roots.ToList();
+
         /// <summary>Every object of the scene, active or not, parents before children.</summary>
         public static List<GameObject> All()
         {
@@ -190,13 +193,15 @@ namespace UnityEngine
         internal static void RefreshOne(MonoBehaviour mb)
         {
             if (!running || mb.destroyed || mb.gameObject.asset) return;
+            bool active = mb.gameObject.activeInHierarchy;
             // Deactivating an object ends its coroutines.
-            if (!mb.gameObject.activeInHierarchy) routines.RemoveAll(r => r.owner == mb);
-            if (mb.gameObject.activeInHierarchy && !mb.awoken)
+            if (!active) routines.RemoveAll(r => r.owner == mb);
+            if (active && !mb.awoken)
             {
                 mb.awoken = true;
                 Send(mb, "Awake");
             }
+            // Awake may have deactivated or destroyed its object.
             bool live = mb.isEnabled && !mb.destroyed && mb.gameObject.activeInHierarchy;
             if (live == mb.live) return;
             mb.live = live;
