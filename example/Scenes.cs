@@ -29,7 +29,7 @@ namespace Example
             Begin();
             C<MainScenceManager>("Splash");
             C<HttpsMgr>("Splash", "url", backendUrl);
-            C<LoadScence>("Splash", "WaitTime", 1f, "ScenceName", "Game1Slice");
+            C<LoadScence>("Splash", "WaitTime", 1f);
         }
 
         static void MainMenu()
@@ -70,7 +70,7 @@ namespace Example
             // The managers.
             const string gm = "GameManager";
             var ui = C<UIGameplay>("Canvas/UI");
-            var game = C<GameManager>(gm, "loading", Obj("Canvas/Loading"), "levelType", LevelType.theWorld, "loadingScreen", C<Animator>("Canvas/Loading"), "UIGameplay", ui);
+            var game = C<GameManager>(gm, "loading", Obj("Canvas/Loading"), "UIGameplay", ui);
             C<Assets>(gm);
             C<ScoreManager>(gm, "comboWaitTime", 1f, "comboIncreaseSpeed", 1.5f, "levelText", C<Text>("Canvas/Level"), "scoreText", C<Text>("Canvas/HUD/Score"), "comboText", C<Text>("Canvas/HUD/Combo"),
                 "comboFill", C<Image>("Canvas/HUD/ComboFill"), "scoreAnim", C<Animator>("Canvas/HUD/Score"), "comboAnim", C<Animator>("Canvas/HUD/Combo"),
@@ -172,8 +172,7 @@ namespace Example
             C<SoundManager2>("Music", "m_AudioSprite", new[] { Sprite("music on"), Sprite("music off") });
             C<scr_Game>("Game", "CoinReward_", 50, "txt_gems_", C<Text>("Canvas/Gems"));
             C<AudioSource>("Game");
-            var sounds = C<scr_Sounds>("Game", "ac_but_", Clip("button"), "ac_win_", Clip("win"), "ac_nextStage_", Clip("next stage"), "ac_coin_", Clip("coin"),
-                "ac_unlock_", Clip("unlock"), "ac_perfect_", Clip("perfect"), "ac_sizeUp_", Clip("size up"));
+            var sounds = C<scr_Sounds>("Game", "ac_but_", Clip("button"), "ac_unlock_", Clip("unlock"));
 
             var player = Obj("Player").At(2, 0, 0);
             player.tag = "Player";

@@ -25,7 +25,7 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         const BindingFlags Declared = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
-        class Routine { public MonoBehaviour owner; public Stack<IEnumerator> stack = new Stack<IEnumerator>(); public float wake; public int frame; }
+        class Routine { public MonoBehaviour owner; public IEnumerator body; public float wake; public int frame; }
 
         /// <summary>Set by Application.Quit: the host ends.</summary>
         public static bool QuitRequested { get; internal set; }
@@ -232,8 +232,7 @@ namespace UnityEngine
 
         internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            var r = new Routine { owner = owner };
-            r.stack.Push(routine);
+            var r = new Routine { owner = owner, body = routine };
             if (Advance(r)) routines.Add(r);
         }
 
@@ -241,18 +240,10 @@ namespace UnityEngine
         static bool Advance(Routine r)
         {
             r.frame = frame;
-            while (r.stack.Count > 0)
-            {
-                var top = r.stack.Peek();
-                bool more;
-                try { more = top.MoveNext(); }
-                catch (Exception e) { LogException(e); return false; }
-                if (!more) { r.stack.Pop(); continue; }
-                if (top.Current is IEnumerator nested) { r.stack.Push(nested); continue; }
-                r.wake = top.Current is WaitForSeconds w ? Time.time + w.seconds : 0;
-                return true;
-            }
-            return false;
+            try { if (!r.body.MoveNext()) return false; }
+            catch (Exception e) { LogException(e); return false; }
+            r.wake = r.body.Current is WaitForSeconds w ? Time.time + w.seconds : 0;
+            return true;
         }
 
         static void RunRoutines()
@@ -320,19 +311,6 @@ namespace UnityEngine
                     var ev = (UnityEventBase)Activator.CreateInstance(e.GetType());
                     foreach (var p in e.persistent) ev.persistent.Add(((Object)Map(p.target, map), p.method, p.args));
                     return ev;
-                case Delegate _: return null;
-                case Array a:
-                    var array = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
-                    for (int i = 0; i < a.Length; i++) array.SetValue(Map(a.GetValue(i), map), i);
-                    return array;
-                case IList l:
-                    var list = (IList)Activator.CreateInstance(l.GetType());
-                    foreach (var x in l) list.Add(Map(x, map));
-                    return list;
-                case IDictionary d:
-                    var dict = (IDictionary)Activator.CreateInstance(d.GetType());
-                    foreach (DictionaryEntry x in d) dict[x.Key] = Map(x.Value, map);
-                    return dict;
                 default: return value;
             }
         }
@@ -346,7 +324,7 @@ namespace UnityEngine
 
         /// <summary>The fields Unity serializes: public or [SerializeField], not delegates.</summary>
         internal static IEnumerable<FieldInfo> SerializedFields(Type type) =>
-            Fields(type).Where(f => (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && !typeof(Delegate).IsAssignableFrom(f.FieldType));
+            Fields(type).Where(f => (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !typeof(Delegate).IsAssignableFrom(f.FieldType));
     }
 }
 
