@@ -76,6 +76,18 @@ namespace Example
         public static Sprite Sprite(string name) => new Sprite { name = name };
         public static AudioClip Clip(string name) => new AudioClip { name = name };
 
+        /// <summary>An animator whose clips show or hide panels: a clip's first key applies as its trigger is set.</summary>
+        public class PanelAnimator : Animator
+        {
+            public (string trigger, GameObject panel, bool show)[] clips;
+
+            public override void SetTrigger(string name)
+            {
+                base.SetTrigger(name);
+                foreach (var clip in clips.Where(c => c.trigger == name)) clip.panel.SetActive(clip.show);
+            }
+        }
+
         public static void Assets()
         {
             Food("Apple", true, 1.2f, new Color(0.9f, 0.1f, 0.1f), new Color(1, 0.9f, 0.6f));

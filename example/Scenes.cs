@@ -58,14 +58,14 @@ namespace Example
             var shopItem = new GameObject("ShopItem");
             C<Image>(shopItem);
             var item = C<ShopItem>(shopItem, "display", Obj("Display", shopItem), "locker", Obj("Locker", shopItem), "iconImage", C<Image>(Obj("Display", shopItem)));
-            Engine.Wire(C<Button>(shopItem).onClick, item, "Select");
+            Engine.Wire(C<Button>(Obj("Display", shopItem)).onClick, item, "Select");
             Engine.Prefab(shopItem);
 
             C<Canvas>("Canvas");
             C<TIP>("Canvas");
             Panel("Canvas/Loading");
             Panel("Canvas/HUD").SetActive(false);
-            C<Animator>(Panel("Canvas/Menu"));
+            C<PanelAnimator>(Panel("Canvas/Menu"), "clips", new[] { ("Close", Obj("Canvas/Menu"), false) });
 
             // The managers.
             const string gm = "GameManager";
@@ -115,13 +115,20 @@ namespace Example
             // The shops, sharing the player's knife holder.
             var knifeShop = Shop<KnifeShopManager>("KnifeShop", "Knives", shopItem);
             Engine.Set(knifeShop, "playerKnifePos", knifePos.transform);
-            Engine.Set(Shop<SpecialShopManager>("SpecialShop", "Special", shopItem), "playerKnifePos", knifePos.transform);
+            var specialShop = Shop<SpecialShopManager>("SpecialShop", "Special", shopItem);
+            Engine.Set(specialShop, "playerKnifePos", knifePos.transform);
             var foodShop = Shop<FoodShopManager>("FoodShop", "Food", shopItem);
             RandomButtons(knifeShop, "Canvas/KnifeShop");
+            RandomButtons(specialShop, "Canvas/SpecialShop");
             RandomButtons(foodShop, "Canvas/FoodShop");
 
             // The win and lose panels, shown by the UI's animator, and the buttons.
-            C<UIGameplay>("Canvas/UI", "anim", C<Animator>("Canvas/UI"), "currentScore", C<Text>("Canvas/UI/Win/Score"), "bestScore", C<Text>("Canvas/UI/Win/Best"),
+            var win = Panel("Canvas/UI/Win");
+            var lose = Panel("Canvas/UI/Lose");
+            win.SetActive(false);
+            lose.SetActive(false);
+            var clips = new[] { ("Win", win, true), ("Lost", lose, true), ("Revive", lose, false) };
+            C<UIGameplay>("Canvas/UI", "anim", C<PanelAnimator>("Canvas/UI", "clips", clips), "currentScore", C<Text>("Canvas/UI/Win/Score"), "bestScore", C<Text>("Canvas/UI/Win/Best"),
                 "dioEarned", C<Text>("Canvas/UI/Win/Coins"), "ClaimxNCoin", C<Button>(Panel("Canvas/UI/Win/xN")), "rewardPanel", Panel("Canvas/UI/Win/Reward"),
                 "curKnife", C<Image>("Canvas/UI/Win/Reward/Icon"), "curProgressTxt", C<Text>(Panel("Canvas/UI/Win/Reward/Progress")),
                 "curProgressImg", C<Image>(Panel("Canvas/UI/Win/Reward/Bar")), "claimReward", C<Button>(Panel("Canvas/UI/Win/Reward/Claim")), "shopManager", knifeShop);

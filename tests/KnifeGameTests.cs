@@ -112,7 +112,7 @@ public class KnifeGameTests : Play
         Assert.False(Shown("Canvas/HUD"));
         Do("down");
         Assert.True(Shown("Canvas/HUD"));
-        Assert.Contains("Close", Get("Canvas/Menu").GetComponent<Animator>().triggers);
+        Assert.False(Shown("Canvas/Menu"));
         Do("frames 150");
         var cut = Engine.All().Where(g => g.tag == "Sliced").ToList();
         Assert.NotEmpty(cut);
@@ -184,10 +184,13 @@ public class KnifeGameTests : Play
         float z = Player.transform.position.z;
         Do("up", "frames 70");
         Assert.Equal(z, Player.transform.position.z);
-        Assert.DoesNotContain("Lost", UI.triggers);
+        Assert.False(Shown("Canvas/UI/Lose"));
         Do("frames 10");
-        Assert.Contains("Lost", UI.triggers);
+        Assert.True(Shown("Canvas/UI/Lose"));
+        mark = Log.Length;
         Do("click Canvas/UI/Lose/Restart", "frames 2");
+        Assert.Contains("PlayOneShot button", Log.Substring(mark));
+        Assert.Contains("RequestAds ShowNativeInterstitialAd slot 2", Log.Substring(mark));
         Assert.Equal("关卡 2", Text("Canvas/Level"));
         Assert.True(Player.transform.position.z < 1);
     }
@@ -202,7 +205,7 @@ public class KnifeGameTests : Play
         Do("click Canvas/UI/Lose/Revive");
         Assert.Contains("rewarded ad watched to the end", Log);
         Assert.Equal(trigger - 1, Get("Player/Trigger").transform.position.z, 3);
-        Assert.Contains("Revive", UI.triggers);
+        Assert.False(Shown("Canvas/UI/Lose"));
         Assert.True(Whole);
         Do("frames 10");
         Assert.True(Player.transform.position.z > z);
@@ -222,9 +225,10 @@ public class KnifeGameTests : Play
         for (int i = 0; i < 600 && !Log.Contains("PlayOneShot win"); i++) Do("frames 1");
         float z = Player.transform.position.z;
         int score = ScoreManager.Instance.Score;
+        Assert.False(Shown("Canvas/UI/Win"));
         Do("frames 80");
         Assert.Equal(z, Player.transform.position.z);
-        Assert.Contains("Win", UI.triggers);
+        Assert.True(Shown("Canvas/UI/Win"));
         Assert.Equal("+80", Text("Canvas/UI/Win/Coins"));
         Assert.Equal("580", Text("Canvas/Money"));
         Assert.Equal(score.ToString(), Text("Canvas/UI/Win/Score"));
@@ -241,7 +245,6 @@ public class KnifeGameTests : Play
     {
         Knife();
         Do("key F", "frames 80");
-        Assert.Contains("Win", UI.triggers);
         Assert.Equal("20%", Text("Canvas/UI/Win/Reward/Progress"));
         for (int win = 2; win < 10 && !Shown("Canvas/UI/Win/Reward/Claim"); win++) Do("click Canvas/UI/Win/Next", "frames 2", "key F", "frames 80");
         Assert.False(Shown("Canvas/UI/Win/Reward/Bar"));
@@ -270,10 +273,9 @@ public class KnifeGameTests : Play
     public void Money_best_score_and_level_are_saved_and_survive_a_restart()
     {
         Knife();
-        Do("down", "frames 150", "up", "key F", "frames 80");
+        Do("click Canvas/Menu/WatchAd", "down", "frames 150", "up", "key F", "frames 80");
         string best = Text("Canvas/UI/Win/Best");
         Assert.NotEqual("最高分 0", best);
-        Do("click Canvas/Menu/WatchAd");
         Restart();
         Assert.Equal("1080", Text("Canvas/Money"));
         Assert.Equal("关卡 2", Text("Canvas/Level"));

@@ -60,7 +60,6 @@ public abstract class Play : IDisposable
     protected static string Text(string path) => Get(path).GetComponent<Text>().text;
     protected static string Scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
     protected static Player Player => UnityEngine.Object.FindObjectOfType<Player>();
-    protected static Animator UI => Get("Canvas/UI").GetComponent<Animator>();
     protected static Knife PlayerKnife => Player.GetComponentInChildren<Knife>();
     protected static bool Whole => Program.Children(PlayerKnife.gameObject).Any(c => c.name == "Whole" && c.activeSelf);
 

@@ -9,20 +9,27 @@ public class ShopsSettingsAndMenuTests : Play
     static int Unlocked(string shop) => Program.Children(Get("Canvas/" + shop + "/Items")).Count(i => i.GetComponent<ShopItem>().Skin.IsUnlocked);
 
     [Fact]
-    public void Selecting_an_item_moves_the_selector_saves_the_choice_and_puts_the_knife_on_the_player()
+    public void Selecting_an_unlocked_item_moves_the_selector_saves_the_choice_and_puts_the_knife_on_the_player()
     {
         Knife();
-        Do("click Canvas/KnifeShop/Items/ShopItem(Clone)[1]", "frames 1");
+        Do("click Canvas/KnifeShop/Items/ShopItem(Clone)[1]", "click Canvas/KnifeShop/Items/ShopItem(Clone)[1]/Display", "frames 1");
+        Assert.True(Shown("Canvas/KnifeShop/Items/ShopItem(Clone)/Selector"));
+        Assert.Equal("Knife 1(Clone)", PlayerKnife.name);
+        Do("click Canvas/KnifeShop/RandomAd", "click Canvas/KnifeShop/RandomAd", "click Canvas/KnifeShop/Items/ShopItem(Clone)[1]/Display", "frames 1");
         Assert.True(Shown("Canvas/KnifeShop/Items/ShopItem(Clone)[1]/Selector"));
         Assert.Equal("Knife 2(Clone)", PlayerKnife.name);
-        Do("click Canvas/FoodShop/Items/ShopItem(Clone)[2]", "click Canvas/SpecialShop/Items/ShopItem(Clone)[1]", "frames 1");
+        Do("click Canvas/FoodShop/RandomAd", "click Canvas/FoodShop/Items/ShopItem(Clone)[2]/Display", "click Canvas/SpecialShop/Random", "frames 1");
+        Assert.Equal("0", Text("Canvas/Money"));
+        var special = Program.Children(Get("Canvas/SpecialShop/Items")).Single(i => i.GetComponent<ShopItem>().Skin.IsUnlocked);
+        string path = Program.PathOf(special), knife = special.GetComponent<ShopItem>().Skin.name + "(Clone)";
+        Do("click " + path + "/Display", "frames 1");
         Assert.True(Shown("Canvas/FoodShop/Items/ShopItem(Clone)[2]/Selector"));
-        Assert.Equal("Katana(Clone)", PlayerKnife.name);
+        Assert.Equal(knife, PlayerKnife.name);
         Restart();
         Assert.True(Shown("Canvas/KnifeShop/Items/ShopItem(Clone)[1]/Selector"));
         Assert.True(Shown("Canvas/FoodShop/Items/ShopItem(Clone)[2]/Selector"));
-        Assert.True(Shown("Canvas/SpecialShop/Items/ShopItem(Clone)[1]/Selector"));
-        Assert.Equal("Katana(Clone)", PlayerKnife.name);
+        Assert.True(Shown(path + "/Selector"));
+        Assert.Equal(knife, PlayerKnife.name);
     }
 
     [Fact]
@@ -43,6 +50,8 @@ public class ShopsSettingsAndMenuTests : Play
         Assert.Equal(3, Unlocked("KnifeShop"));
         Do("click Canvas/Menu/WatchAd", "click Canvas/KnifeShop/Random");
         Assert.Equal("500", Text("Canvas/Money"));
+        Do("click Canvas/SpecialShop/RandomAd");
+        Assert.Equal(1, Unlocked("SpecialShop"));
         Do("click Canvas/FoodShop/RandomAd", "frames 600");
         Assert.Contains(Program.Children(Get("Objects")), o => o.name == "Cheese(Clone)");
     }
@@ -69,7 +78,7 @@ public class ShopsSettingsAndMenuTests : Play
         int mark = Log.Length;
         Do("down", "frames 100");
         Assert.DoesNotContain("Vibrate(", Log.Substring(mark));
-        Do("click Canvas/Menu/Haptics", "click Canvas/Menu/Sounds", "frames 30");
+        Do("load Game1Slice", "frames 1", "click Canvas/Menu/Haptics", "click Canvas/Menu/Sounds", "down", "frames 30");
         Assert.Contains("Vibrate(", Log.Substring(mark));
         Scenes.Mixer.GetFloat("Volume", out volume);
         Assert.Equal(0, volume);
@@ -81,10 +90,8 @@ public class ShopsSettingsAndMenuTests : Play
         Knife();
         Assert.Contains("RequestAds ShowNativeInterstitialAd slot 3", Log);
         int mark = Log.Length;
-        Do("click Canvas/UI/Lose/Restart");
+        Do("click Canvas/Menu/WatchAd");
         Assert.Contains("PlayOneShot button", Log.Substring(mark));
-        Assert.Contains("RequestAds ShowNativeInterstitialAd slot 2", Log.Substring(mark));
-        Do("frames 50");
         var next = Get("Canvas/UI/Win/Next").GetComponent<anim_button>();
         next.OnPointerDown(null);
         Assert.Equal(Vector3.one * 0.75f, next.transform.localScale);

@@ -108,7 +108,7 @@ namespace UnityEngine
         public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
         public void SetFloat(string name, float value) => floats[name] = value;
         public float GetFloat(string name) => floats.TryGetValue(name, out var v) ? v : 0;
-        public void SetTrigger(string name) => triggers.Add(name);
+        public virtual void SetTrigger(string name) => triggers.Add(name);
     }
 
     public class AudioSource : Behaviour
