@@ -14,9 +14,6 @@ namespace Example
         /// <summary>The objects whose being shown or hidden `screen` reports.</summary>
         public static readonly List<GameObject> Panels = new List<GameObject>();
 
-        /// <summary>The objects whose active children `screen` lists with their tags and positions.</summary>
-        public static readonly List<GameObject> Lists = new List<GameObject>();
-
         /// <summary>Gets or makes the object at a path of names, from a root or under the given object.</summary>
         public static GameObject Obj(string path, GameObject under = null)
         {
@@ -56,13 +53,6 @@ namespace Example
         {
             var g = Obj(path);
             Panels.Add(g);
-            return g;
-        }
-
-        public static GameObject Listed(string path)
-        {
-            var g = Obj(path);
-            Lists.Add(g);
             return g;
         }
 

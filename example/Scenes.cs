@@ -18,11 +18,7 @@ namespace Example
             Engine.AddScene("Game2BallMain", Game2BallMain);
         }
 
-        static void Begin()
-        {
-            Panels.Clear();
-            Lists.Clear();
-        }
+        static void Begin() => Panels.Clear();
 
         static void Splash(string backendUrl)
         {
@@ -110,7 +106,7 @@ namespace Example
             C<Generator>("Generator", "obstacles", new[] { desk, metal }, "finishPrefab", finish, "sPosition", Obj("SpawnPoint").At(0, 0, 5).transform, "nObjectsLive", 8);
             Obj("Platform1");
             Obj("Platform2").At(0, 0, 20);
-            Listed("Objects");
+            Obj("Objects");
 
             // The shops, sharing the player's knife holder.
             var knifeShop = Shop<KnifeShopManager>("KnifeShop", "Knives", shopItem);
@@ -177,9 +173,6 @@ namespace Example
 
             C<AudioSource>("Music");
             C<SoundManager2>("Music", "m_AudioSprite", new[] { Sprite("music on"), Sprite("music off") });
-            C<scr_Game>("Game", "CoinReward_", 50, "txt_gems_", C<Text>("Canvas/Gems"));
-            C<AudioSource>("Game");
-            var sounds = C<scr_Sounds>("Game", "ac_but_", Clip("button"), "ac_unlock_", Clip("unlock"));
 
             var player = Obj("Player").At(2, 0, 0);
             player.tag = "Player";
@@ -191,7 +184,7 @@ namespace Example
             C<TIP>("ShopCanvas");
             Panel("ShopCanvas/Panel");
             var shop = C<scr_Shop>("ShopCanvas/Panel/Shop", "pref_skins", skins, "pref_shopButton", shopButton, "tr_parent", Obj("ShopCanvas/Panel/Items").transform,
-                "obj_shopCam", Obj("ShopCam"), "obj_otherCanvas", Obj("Canvas"), "tr_player", Listed("Player/Skins").transform,
+                "obj_shopCam", Obj("ShopCam"), "obj_otherCanvas", Obj("Canvas"), "tr_player", Obj("Player/Skins").transform,
                 "txt_name", C<Text>("ShopCanvas/Panel/Name"), "spr_select", Sprite("select"), "spr_buy", Sprite("buy"));
             C<Text>("ShopCanvas/Panel/Name/Shadow");
             C<UpdateValue>(C<Text>("ShopCanvas/Panel/Gems").gameObject);
@@ -199,6 +192,10 @@ namespace Example
             Click("ShopCanvas/Panel/Right", shop, "ChangeSkinSelection", true);
 
             Panel("Canvas");
+            C<scr_Game>("Game", "CoinReward_", 50, "txt_gems_", C<Text>("Canvas/Gems"));
+            C<UpdateValue>("Canvas/Gems");
+            C<AudioSource>("Game");
+            var sounds = C<scr_Sounds>("Game", "ac_but_", Clip("button"), "ac_unlock_", Clip("unlock"));
             var open = Click("Canvas/Shop", Obj("ShopCanvas/Panel"), "SetActive", true);
             Engine.Wire(open.onClick, Obj("ShopCam"), "SetActive", true);
             Engine.Wire(open.onClick, Obj("Canvas"), "SetActive", false);
@@ -220,11 +217,12 @@ namespace Example
             C<Button>("Canvas/Sound");
             C<Image>("Canvas/Sound");
             C<SoundToggle>("Canvas/Sound");
-            C<Image>("FadeCanvas/Fade", "color", new Color(0, 0, 0));
+            C<Image>("FadeCanvas/Fade", "color", new Color(0, 0, 0, 0));
             C<Scr_Fade>("FadeCanvas/Fade");
 
             // A wall sliding across the Player and a box; a vacuum with a ball inside it.
             C<BoxCollider>(Obj("Wall"), "isTrigger", true, "size", V(1, 2, 1));
+            C<Rigidbody>("Wall", "isKinematic", true);
             C<scr_wall>("Wall", "ps", C<ParticleSystem>("WallParticles"));
             C<BoxCollider>(Panel("Box").At(-2, 0, 0), "size", V(0.5f, 0.5f, 0.5f));
             C<BoxCollider>(Obj("Vacuum").At(0, 0, 10), "isTrigger", true, "size", V(6, 2, 6));

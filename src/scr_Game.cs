@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The ball game's manager; this project holds only what the other scripts call. Inspector values are
-/// copied into statics in Start, as scr_Sounds does.
+/// copied into statics in Awake, so they are there before any Start (scr_Shop's among them).
 /// </summary>
 public class scr_Game : MonoBehaviour
 {
@@ -13,7 +13,7 @@ public class scr_Game : MonoBehaviour
     public static int CoinReward;
     public static Text txt_gems;
 
-    void Start()
+    void Awake()
     {
         CoinReward = CoinReward_;
         txt_gems = txt_gems_;

@@ -1,7 +1,9 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
+using System.Text.RegularExpressions;
 using Example;
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,6 +15,13 @@ public class BallGameTests : Play
 
     /// <summary>Reaches the ball game in a separate run of example/ and types the commands; what each `screen` showed.</summary>
     string[] Screens(params string[] commands) => Run(ToBallGame.Concat(commands).ToArray()).Split("--- screen").Skip(1).ToArray();
+
+    /// <summary>The numbers on the line of a screen that starts with these words.</summary>
+    static float[] Numbers(string screen, string start) =>
+        Regex.Matches(screen.Split('\n').First(l => l.StartsWith(start + ":")), @"-?\d+\.\d+").Select(m => float.Parse(m.Value, CultureInfo.InvariantCulture)).ToArray();
+
+    /// <summary>Commands that run the frames in steps of n, with a `screen` after each step.</summary>
+    static IEnumerable<string> Steps(int count, int n) => Enumerable.Repeat(new[] { "frames " + n, "screen" }, count).SelectMany(c => c);
 
     const string Buy = "click ShopCanvas/Panel/Items/ShopButton(Clone)[1]";
     static readonly string[] FourHundredGemsTwice = Enumerable.Repeat("click Canvas/FreeGems", 4).ToArray();
@@ -44,8 +53,9 @@ public class BallGameTests : Play
     [Fact]
     public void The_ad_buttons_add_twice_the_coin_reward_or_200_gems_and_save_them()
     {
-        var screens = Screens("click Canvas/Win/ad_gems", "click Canvas/FreeGems", "screen", "click Canvas/Shop", "frames 1", "screen");
+        var screens = Screens("click Canvas/Win/ad_gems", "click Canvas/FreeGems", "frames 1", "screen", "click Canvas/Shop", "frames 1", "screen");
         Assert.Contains("panel Canvas/Win/ad_gems: off", screens[0]);
+        Assert.Contains("text Canvas/Gems: 300", screens[0]);
         Assert.Contains("text ShopCanvas/Panel/Gems: 300", screens[1]);
         Assert.Contains("\"i_money\":300", JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(prefs))["Data"]);
     }
@@ -76,6 +86,7 @@ public class BallGameTests : Play
     public void A_scene_fades_in_from_opaque_and_SetScene_fades_out_before_loading()
     {
         Ball();
+        Assert.Equal(0.9f, Get("FadeCanvas/Fade").GetComponent<Image>().color.a, 2);
         Do("frames 20");
         var fade = Get("FadeCanvas/Fade").GetComponent<Image>();
         Assert.Equal(0, fade.color.a);
@@ -85,11 +96,11 @@ public class BallGameTests : Play
         Do("frames 5");
         var faded = Get("FadeCanvas/Fade").GetComponent<Image>();
         Assert.NotSame(fade, faded);
-        Do("frames 1");
-        Assert.Equal(0.9f, faded.color.a, 2);
-        Do("frames 10");
+        Do("frames 11");
         Assert.Equal(0, faded.color.a);
         Assert.False(faded.raycastTarget);
+        Do("load Main", "frames 1", "click Canvas/Game1", "frames 2");
+        Assert.Equal(0, Get("FadeCanvas/Fade").GetComponent<Image>().color.a);
     }
 
     [Fact]
@@ -118,50 +129,35 @@ public class BallGameTests : Play
     }
 
     [Fact]
-    public void The_wall_hides_all_but_the_Player_and_the_vacuum_pulls_the_ball_in()
+    public void The_wall_slides_and_hides_all_but_the_Player_and_the_vacuum_pulls_the_ball_in()
     {
-        Ball();
-        var ball = Get("Ball").GetComponent<Rigidbody>();
-        var toCentre = Get("Vacuum").transform.position - ball.transform.position;
-        toCentre.y = 0;
-        Do("frames 1");
-        Assert.Equal(Vector3.Normalize(toCentre) * 15, ball.velocity);
-        Do("frames 100");
-        Assert.False(Shown("Box"));
-        Assert.True(Shown("Player"));
-        var particles = Get("WallParticles").GetComponent<ParticleSystem>();
-        Assert.Equal(1, particles.plays);
-        Assert.Equal(Get("Box").transform.position, particles.transform.position);
+        var screens = Screens(new[] { "screen", "frames 1", "screen" }.Concat(Steps(12, 10)).ToArray());
+        float[] ball = Numbers(screens[0], "object Ball"), pulled = Numbers(screens[1], "object Ball");
+        var step = Vector3.Normalize(new Vector3(-ball[0], 0, 10 - ball[2])) * 15 * 0.02f;
+        Assert.Equal(step.x, pulled[0] - ball[0], 0.01f);
+        Assert.Equal(step.z, pulled[2] - ball[2], 0.01f);
+        var wall = screens.Select(s => Numbers(s, "object Wall")[0]).ToList();
+        Assert.InRange(wall.Min(), -2.5f, -2);
+        Assert.InRange(wall.Max(), 2, 2.5f);
+        Assert.Contains("object Box: Untagged at (-2.00, 0.00, 0.00)", screens[0]);
+        Assert.Contains("panel Box: off", screens[^1]);
+        Assert.Contains("particles WallParticles: played 1 ", screens[^1]);
+        Assert.Contains("object WallParticles: Untagged at (-2.00, 0.00, 0.00)", screens[^1]);
+        Assert.All(screens, s => Assert.Contains("object Player: Player", s));
     }
 
     [Fact]
     public void The_UI_animations_move_as_frames_pass()
     {
-        Ball();
-        Transform popup = Get("Canvas/Win/Popup").transform, tap = Get("Canvas/TapToStart").transform, water = Get("Water").transform, shine = Get("Canvas/Win/Shine").transform;
-        var panel = Get("Canvas/Win").GetComponent<Image>();
-        Color hue = panel.color;
-        foreach (var shown in new[] { popup.gameObject, Get("Canvas/Perfect") })
-        {
-            shown.SetActive(false);
-            shown.SetActive(true);
-        }
-        float popupMax = 0, tapMax = 0, waterMax = 0, spin = shine.localEulerAngles.z;
-        for (int i = 0; i < 50; i++)
-        {
-            Do("frames 1");
-            popupMax = Mathf.Clamp(popup.localScale.x, popupMax, 9);
-            tapMax = Mathf.Clamp(tap.localScale.x, tapMax, 9);
-            waterMax = Mathf.Clamp(water.position.y, waterMax, 9);
-        }
-        Assert.InRange(popupMax, 1.15f, 1.2f);
-        Assert.Equal(Vector3.one, popup.localScale);
-        Assert.Equal(1.05f, tapMax, 3);
-        Assert.Equal(0.25f, waterMax, 3);
-        Assert.Equal(spin + 12, shine.localEulerAngles.z, 2);
-        Assert.NotEqual(hue, panel.color);
-        Assert.Equal(Vector3.one, Get("Canvas/Perfect").transform.localScale);
-        Do("frames 45");
-        Assert.False(Shown("Canvas/Perfect"));
+        var screens = Screens(Steps(50, 1).Concat(Steps(1, 45)).ToArray());
+        float Max(string line, int number) => screens.Max(s => Numbers(s, line)[number]);
+        Assert.InRange(Max("object Canvas/Win/Popup", 3), 1.15f, 1.2f);
+        Assert.Contains("object Canvas/Win/Popup: Untagged at (0.00, 0.00, 0.00) scale (1.00, 1.00, 1.00)", screens[49]);
+        Assert.Equal(1.05f, Max("object Canvas/TapToStart", 3), 0.001f);
+        Assert.Equal(0.25f, Max("object Water", 1), 0.001f);
+        Assert.Equal(49 * 0.24f, Numbers(screens[49], "object Canvas/Win/Shine")[8] - Numbers(screens[0], "object Canvas/Win/Shine")[8], 0.01f);
+        Assert.True(screens.Take(50).Select(s => string.Join(" ", Numbers(s, "image Canvas/Win"))).Distinct().Count() > 10);
+        Assert.Contains("object Canvas/Perfect: Untagged at (0.00, 0.00, 0.00) scale (1.00, 1.00, 1.00)", screens[49]);
+        Assert.DoesNotContain("object Canvas/Perfect:", screens[50]);
     }
 }

@@ -64,8 +64,8 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     BoxCollider a = colliders[i], b = colliders[j];
-                    // Colliders of one Rigidbody never meet each other.
-                    if ((!a.isTrigger && !b.isTrigger) || !Overlap(a, b) || (a.attachedRigidbody is Rigidbody rb && rb == b.attachedRigidbody)) continue;
+                    // A pair meets only when one of the two has a Rigidbody; colliders of one Rigidbody never meet.
+                    if ((!a.isTrigger && !b.isTrigger) || !Overlap(a, b) || a.attachedRigidbody == b.attachedRigidbody) continue;
                     var key = (Math.Min(a.id, b.id), Math.Max(a.id, b.id));
                     now.Add(key);
                     events.Add((a, b, touching.Contains(key) ? "OnTriggerStay" : "OnTriggerEnter"));
