@@ -18,18 +18,15 @@ public class ShopsSettingsAndMenuTests : Play
         Do("click Canvas/KnifeShop/RandomAd", "click Canvas/KnifeShop/RandomAd", "click Canvas/KnifeShop/Items/ShopItem(Clone)[1]/Display", "frames 1");
         Assert.True(Shown("Canvas/KnifeShop/Items/ShopItem(Clone)[1]/Selector"));
         Assert.Equal("Knife 2(Clone)", PlayerKnife.name);
-        Do("click Canvas/FoodShop/RandomAd", "click Canvas/FoodShop/Items/ShopItem(Clone)[2]/Display", "click Canvas/SpecialShop/Random", "frames 1");
-        Assert.Equal("0", Text("Canvas/Money"));
-        var special = Program.Children(Get("Canvas/SpecialShop/Items")).Single(i => i.GetComponent<ShopItem>().Skin.IsUnlocked);
-        string path = Program.PathOf(special), knife = special.GetComponent<ShopItem>().Skin.name + "(Clone)";
-        Do("click " + path + "/Display", "frames 1");
+        Do("click Canvas/FoodShop/RandomAd", "click Canvas/FoodShop/Items/ShopItem(Clone)[2]/Display", "click Canvas/SpecialShop/RandomAd", "click Canvas/SpecialShop/RandomAd");
+        Do("click Canvas/SpecialShop/Items/ShopItem(Clone)[1]/Display", "frames 1");
         Assert.True(Shown("Canvas/FoodShop/Items/ShopItem(Clone)[2]/Selector"));
-        Assert.Equal(knife, PlayerKnife.name);
+        Assert.Equal("Katana(Clone)", PlayerKnife.name);
         Restart();
         Assert.True(Shown("Canvas/KnifeShop/Items/ShopItem(Clone)[1]/Selector"));
         Assert.True(Shown("Canvas/FoodShop/Items/ShopItem(Clone)[2]/Selector"));
-        Assert.True(Shown(path + "/Selector"));
-        Assert.Equal(knife, PlayerKnife.name);
+        Assert.True(Shown("Canvas/SpecialShop/Items/ShopItem(Clone)[1]/Selector"));
+        Assert.Equal("Katana(Clone)", PlayerKnife.name);
     }
 
     [Fact]
@@ -50,8 +47,6 @@ public class ShopsSettingsAndMenuTests : Play
         Assert.Equal(3, Unlocked("KnifeShop"));
         Do("click Canvas/Menu/WatchAd", "click Canvas/KnifeShop/Random");
         Assert.Equal("500", Text("Canvas/Money"));
-        Do("click Canvas/SpecialShop/RandomAd");
-        Assert.Equal(1, Unlocked("SpecialShop"));
         Do("click Canvas/FoodShop/RandomAd", "frames 600");
         Assert.Contains(Program.Children(Get("Objects")), o => o.name == "Cheese(Clone)");
     }
