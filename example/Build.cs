@@ -69,7 +69,7 @@ namespace Example
         /// <summary>An animator whose clips show or hide panels: a clip's first key applies as its trigger is set.</summary>
         public class PanelAnimator : Animator
         {
-            public (string trigger, GameObject panel, bool show)[] clips;
+            public (string trigger, GameObject panel, bool show)[] clips = { };
 
             public override void SetTrigger(string name)
             {
