@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: UI components, UI events and the pointer interfaces the scripts use.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 
