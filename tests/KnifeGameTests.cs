@@ -202,7 +202,9 @@ public class KnifeGameTests : Play
         Slice(() => Log.Contains("PlayOneShot lose"), "Desk");
         Do("up", "frames 80");
         float trigger = Get("Player/Trigger").transform.position.z, z = Player.transform.position.z;
+        int mark = Log.Length;
         Do("click Canvas/UI/Lose/Revive");
+        Assert.Single(Log.Substring(mark).Split('\n'), line => line.Contains("PlayOneShot button"));
         Assert.Contains("rewarded ad watched to the end", Log);
         Assert.Equal(trigger - 1, Get("Player/Trigger").transform.position.z, 3);
         Assert.False(Shown("Canvas/UI/Lose"));

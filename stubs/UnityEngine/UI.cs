@@ -31,8 +31,9 @@ namespace UnityEngine.Events
 
         public void Invoke()
         {
+            var added = calls.ToList();
             InvokePersistent();
-            foreach (var call in calls.ToList()) call();
+            foreach (var call in added) call();
         }
     }
 
