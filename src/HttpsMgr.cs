@@ -38,8 +38,7 @@ public class HttpsMgr : MonoBehaviour
         url += this.url;
 
         url += "id=" + openId.ToString();
-        // Parameters are joined with a comma, not "&", after the "?" already in the base url.
-        url += ",";
+        url += "&";
         url += "version=" + version.ToString();
 
         StartCoroutine(GetRequest(url));

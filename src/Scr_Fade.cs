@@ -6,7 +6,7 @@ public class Scr_Fade : MonoBehaviour {
 
     private Image img;
     private Color col;
-    private bool bl_forward;
+    private static bool bl_forward;
     /// <summary>
     /// Starts active, so every scene opens with a fade-in from opaque.
     /// </summary>
@@ -26,6 +26,7 @@ public class Scr_Fade : MonoBehaviour {
     {
         s = scene;
         bl_aktiv = true;
+        bl_forward = true;
     }
 
     void Update() {

@@ -11,8 +11,8 @@ public class SoundToggle : MonoBehaviour
         GetComponent<Button>().onClick.AddListener(() => Click());
 
         // Sprite index 0 means on and index 1 means off, and this must match the value stored in
-        // MusicGame2.
-        if (PlayerPrefs.GetInt("MusicGame2") == 0)
+        // MusicGame2, which SoundManager2 defaults to 1 (on).
+        if (PlayerPrefs.GetInt("MusicGame2", 1) == 0)
 
             GetComponent<Image>().sprite = Manager.m_AudioSprite[1];
 

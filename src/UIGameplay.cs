@@ -95,6 +95,7 @@ public class UIGameplay : MonoBehaviour
         {
             claimReward.gameObject.SetActive(false);
             curProgressTxt.gameObject.SetActive(true);
+            curProgressImg.gameObject.SetActive(true);
             // Float addition can make this show values like 60.00001% instead of 60%.
             curProgressTxt.text = (lockedItems[curRandomIndex].Skin.unlockProgress * 100).ToString() + "%";
             curProgressImg.fillAmount = lockedItems[curRandomIndex].Skin.unlockProgress;

@@ -195,7 +195,7 @@ public class scr_Shop : MonoBehaviour
             }
             else
             {
-                shopButton[i_selectedPage].transform.GetChild(0).GetComponent<Text>().color = Color.HSVToRGB(0, 0, 1);
+                shopButton[i_selectedPage].transform.GetChild(0).GetComponent<Text>().color = Color.HSVToRGB(0, 1, 1);
                 shopButton[i_selectedPage].transform.GetChild(0).localPosition = new Vector3(16, shopButton[i_selectedPage].transform.GetChild(0).localPosition.y, 0);
                 shopButton[i_selectedPage].transform.GetChild(1).gameObject.SetActive(true);
             }

@@ -1,9 +1,8 @@
 // Stand-in for the ad switch backend (a game's server, not part of this project). An HTTP listener on
-// 127.0.0.1 at a free port: GET .../getNewSwitch?id=N,version=M answers {"data": {...}} with the switches
-// of product N from the switch file (switches.json beside this file); an unknown id gets 404.
+// 127.0.0.1 at a free port: GET .../getNewSwitch?id=N&version=M answers {"data": {...}} with the switches
+// of product N from the switch file (switches.json beside this file); an unknown id or no version gets 404.
 using System;
 using System.IO;
-using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -50,13 +49,11 @@ public sealed class AdSwitchBackend : IDisposable
 
     void Answer(HttpListenerContext context)
     {
-        // HttpsMgr joins its parameters with a comma: ?id=15225,version=3
-        string id = context.Request.Url.Query.TrimStart('?').Split(',', '&')
-            .Select(p => p.Split('=')).Where(p => p.Length == 2 && p[0] == "id").Select(p => p[1]).FirstOrDefault();
+        string id = context.Request.QueryString["id"];
         using var switches = JsonDocument.Parse(File.ReadAllText(switchFile));
         string body = "not found";
         context.Response.StatusCode = 404;
-        if (context.Request.Url.AbsolutePath.EndsWith("/getNewSwitch") && id != null && switches.RootElement.TryGetProperty(id, out var product))
+        if (context.Request.Url.AbsolutePath.EndsWith("/getNewSwitch") && id != null && context.Request.QueryString["version"] != null && switches.RootElement.TryGetProperty(id, out var product))
         {
             body = "{\"data\": " + product.GetRawText() + "}";
             context.Response.StatusCode = 200;
