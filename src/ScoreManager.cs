@@ -120,7 +120,7 @@ public class ScoreManager : Singleton<ScoreManager>
         UpdateCombo();
 
         // Keeps the highest combo reached on UIGameplay.
-        if (FindObjectOfType<UIGameplay>().curComBoo < combo) FindObjectOfType<UIGameplay>().curComBoo = combo;
+        if (FindObjectOfType<UIGameplay>().curCombo < combo) FindObjectOfType<UIGameplay>().curCombo = combo;
     }
 
     protected override void OnDestroy()

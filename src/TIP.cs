@@ -25,10 +25,10 @@ public class TIP : MonoBehaviour
         if (!GO.activeInHierarchy)
             GO.SetActive(true);
 
-        StartCoroutine(_OnDestroy(GO));
+        StartCoroutine(DestroyLater(GO));
     }
 
-    public IEnumerator _OnDestroy(GameObject obj)
+    public IEnumerator DestroyLater(GameObject obj)
     {
         yield return new WaitForSeconds(0.5f);
         DestroyImmediate(obj);

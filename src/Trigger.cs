@@ -5,12 +5,12 @@ public class Trigger : MonoBehaviour
     [HideInInspector]
     private float time;
 
-    bool StartConut;
+    bool startCount;
     private void Update()
     {
         // Counts time starting from the first qualifying trigger hit after the first touch. Hits
         // within the first second then return early.
-        if (StartConut)
+        if (startCount)
             time += Time.deltaTime;
     }
 
@@ -19,12 +19,12 @@ public class Trigger : MonoBehaviour
         if (other.gameObject.CompareTag("Slice") || other.gameObject.CompareTag("Sliced"))
         {
             // Removes the whole sliced object one second after it reaches this trigger.
-            Destroy(other.gameObject.transform.parent.gameObject, 1F);
+            Destroy(other.transform.parent.gameObject, 1F);
 
             if (FindObjectOfType<Player>().StaticFirstTouch)
                 return;
 
-            StartConut = true;
+            startCount = true;
             if (time < 1)
                 return;
 

@@ -13,7 +13,7 @@ public class UIGameplay : MonoBehaviour
     private int curCoin;
 
     [HideInInspector]
-    public int curComBoo;
+    public int curCombo;
 
     public Button ClaimxNCoin;
 
@@ -63,7 +63,7 @@ public class UIGameplay : MonoBehaviour
     /// </summary>
     public void OnWinRewardSet()
     {
-        ClaimxNCoin.GetComponentInChildren<Text>().text = "x" + curComBoo;
+        ClaimxNCoin.GetComponentInChildren<Text>().text = "x" + curCombo;
         lockedItems = new List<ShopItem>();
 
         foreach (var item in shopManager.shopItems)
@@ -126,7 +126,7 @@ public class UIGameplay : MonoBehaviour
     {
         // Base coins were already credited in Win, so only the extra (multiplier - 1) share is
         // added. For example, 50 coins at x3 adds 100, and the label shows +150.
-        Wallet.Instance.ClaimMoney(curCoin * (curComBoo - 1));
-        this.dioEarned.text = "+" + (curCoin * curComBoo).ToString();
+        Wallet.Instance.ClaimMoney(curCoin * (curCombo - 1));
+        this.dioEarned.text = "+" + (curCoin * curCombo).ToString();
     }
 }

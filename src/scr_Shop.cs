@@ -73,11 +73,11 @@ public class scr_Shop : MonoBehaviour
             shopButton[i].transform.SetParent(tr_parent, false);
             shopButton[i].transform.localPosition = new Vector3(0, -240, 0);
             shopButton[i].SetActive(false);
-            Button temp = shopButton[i].GetComponent<Button>();
+            Button button = shopButton[i].GetComponent<Button>();
             // Copy the loop index so each listener keeps its own skin rather than the final value
             // of i.
             int t = i;
-            temp.onClick.AddListener(() => { BuyOrSelect(t, temp.gameObject); });
+            button.onClick.AddListener(() => { BuyOrSelect(t, button.gameObject); });
 
             skinsImPlayer[i] = Instantiate(pref_skins[i]);
             skinsImPlayer[i].transform.SetParent(tr_player, false);

@@ -7,8 +7,8 @@ using UnityEngine;
 public class scr_wall : MonoBehaviour
 {
     Transform tr;
-    Vector3 v30;
-    Vector3 v31;
+    Vector3 v3_right;
+    Vector3 v3_left;
     bool bl_hin;
     public float radius = 30;
     public float speed = 2.5f;
@@ -21,11 +21,11 @@ public class scr_wall : MonoBehaviour
     void Start()
     {
         tr = transform;
-        v30 = tr.position;
-        v31 = v30;
+        v3_right = tr.position;
+        v3_left = v3_right;
         // With moveDist 5 and start x 0, the targets are x 2.5 and -2.5.
-        v31.x -= moveDist / 2;
-        v30.x += moveDist / 2;
+        v3_left.x -= moveDist / 2;
+        v3_right.x += moveDist / 2;
     }
     void Update()
     {
@@ -33,14 +33,14 @@ public class scr_wall : MonoBehaviour
         {
             // Lerp by speed*deltaTime eases in and never fully arrives, so the 0.25 tolerance
             // flips direction.
-            tr.position = Vector3.Lerp(tr.position, v30, speed*Time.deltaTime);
-            if (tr.position.x >= v30.x - .25f)
+            tr.position = Vector3.Lerp(tr.position, v3_right, speed*Time.deltaTime);
+            if (tr.position.x >= v3_right.x - .25f)
                 bl_hin = false;
         }
         else
         {
-            tr.position = Vector3.Lerp(tr.position, v31, speed*Time.deltaTime);
-            if (tr.position.x <= v31.x + .25f)
+            tr.position = Vector3.Lerp(tr.position, v3_left, speed*Time.deltaTime);
+            if (tr.position.x <= v3_left.x + .25f)
                 bl_hin = true;
         }
     }
