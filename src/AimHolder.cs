@@ -28,7 +28,7 @@ public class AimHolder : MonoBehaviour
         set
         {
             points = value;
-            fill.fillAmount = (float)points / (float)fillGoal;
+            fill.fillAmount = (float)points / fillGoal;
             if (points >= fillGoal) anim.SetBool("Complete", true);
         }
     }

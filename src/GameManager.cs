@@ -75,7 +75,6 @@ public class GameManager : Singleton<GameManager>
     {
         loadOpen();
         player = FindObjectOfType<Player>();
-        KnifeShopManager knifeShopManager  = FindObjectOfType<KnifeShopManager>();
     }
 
     /// <summary>
@@ -142,13 +141,13 @@ public class GameManager : Singleton<GameManager>
 
     public void Revive()
     {
-        SDKManager.Instance.OnRewardShow(() => CompleteMethod2(true, "SDKManager"));
+        SDKManager.Instance.OnRewardShow(() => ReviveCompleteMethod(true, "SDKManager"));
     }
     public void WatchAd()
     {
-        SDKManager.Instance.OnRewardShow(() => CompleteMethod(true, "SDKManager"));
+        SDKManager.Instance.OnRewardShow(() => WatchAdCompleteMethod(true, "SDKManager"));
     }
-    private void CompleteMethod2(bool completed, string advertiser)
+    private void ReviveCompleteMethod(bool completed, string advertiser)
     {
         Debug.Log("Closed rewarded from: " + advertiser + " -> Completed " + completed.ToString());
         if (completed)
@@ -160,7 +159,7 @@ public class GameManager : Singleton<GameManager>
             player.Revive();
         }
     }
-    private void CompleteMethod(bool completed, string advertiser)
+    private void WatchAdCompleteMethod(bool completed, string advertiser)
     {
         Debug.Log("Closed rewarded from: " + advertiser + " -> Completed " + completed.ToString());
         if (completed)
@@ -179,8 +178,7 @@ public class GameManager : Singleton<GameManager>
     /// </summary>
     public void loadOpen()
     {
-        bool isReview;
-        isReview = HttpsMgr.Instance.adData.is_free == 1;
+        bool isReview = HttpsMgr.Instance.adData.is_free == 1;
         Debug.LogErrorFormat("{0}{1}", "======>>>>>>", isReview);
         loading.SetActive(!isReview);
     }

@@ -26,7 +26,7 @@ public class Generator : MonoBehaviour
 
     private float _pLength;
 
-    SliceableData lGeneratedObject;
+    SliceableData lastGeneratedObject;
 
     bool stopSpawning;
 
@@ -101,14 +101,14 @@ public class Generator : MonoBehaviour
 
             // Matches on the instantiated clone's name, so renaming the prefab disables this
             // rotation.
-            if (o.gameObject.name == "Meat(Clone)")
+            if (o.name == "Meat(Clone)")
             {
                 o.transform.Rotate(0, 90, 0);
             }
 
             o.transform.parent = GameObject.Find("Objects").transform;
 
-            lGeneratedObject = (SliceableData)Singleton<Assets>.Instance.UnlockedFood[index];
+            lastGeneratedObject = (SliceableData)Singleton<Assets>.Instance.UnlockedFood[index];
         }
     }
 
@@ -132,7 +132,7 @@ public class Generator : MonoBehaviour
     {
         // An obstacle needs the previous food's distance to space itself, so none can spawn before
         // the first food.
-        if (stopSpawning || lGeneratedObject == null)
+        if (stopSpawning || lastGeneratedObject == null)
         {
             print("GenerateObstacle Failed");
             return;
@@ -144,12 +144,10 @@ public class Generator : MonoBehaviour
 
         // Places the obstacle half the last food's spacing plus 1 unit ahead, and advances the
         // cursor there.
-        _cPosition.position = new Vector3(_cPosition.position.x, _cPosition.position.y, _cPosition.position.z + (lGeneratedObject.distance / 2f) + 1);
+        _cPosition.position = new Vector3(_cPosition.position.x, _cPosition.position.y, _cPosition.position.z + (lastGeneratedObject.distance / 2f) + 1);
 
         o.transform.position = new Vector3(0, _cPosition.position.y, _cPosition.position.z);
         o.transform.parent = GameObject.Find("Objects").transform;
-
-        _cPosition.position = new Vector3(_cPosition.position.x, _cPosition.position.y, _cPosition.position.z);
 
     }
 }

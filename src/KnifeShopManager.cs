@@ -21,7 +21,7 @@ public class KnifeShopManager : ShopManager
         // the loop and every old knife gets removed before the new one is attached.
         if (playerKnifePos.childCount != 0)
             for (int i = 0; i < playerKnifePos.childCount; i++)
-                Destroy(playerKnifePos.transform.GetChild(i).gameObject);
+                Destroy(playerKnifePos.GetChild(i).gameObject);
         currentKnife = Instantiate(skin.Prefab, playerKnifePos);
     }
 }

@@ -208,7 +208,7 @@ public class Player : MonoBehaviour
         // Only the first touch shows the HUD and closes the menu.
         if (StaticFirstTouch == true)
         {
-            hud.gameObject.SetActive(true);
+            hud.SetActive(true);
             menu.GetComponent<Animator>().SetTrigger("Close");
             StaticFirstTouch = false;
         }

@@ -16,7 +16,7 @@ public abstract class Skin : ScriptableObject
             if (isPreunlocked == true) return true;
             // Keys are built from the asset name, so renaming an asset loses its saved unlock
             // state and progress.
-            return PlayerPrefs.GetInt(name + "IsUnlocked", 0) == 1 ? true : false;
+            return PlayerPrefs.GetInt(name + "IsUnlocked", 0) == 1;
         }
         set
         {

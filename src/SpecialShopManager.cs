@@ -16,7 +16,7 @@ public class SpecialShopManager : ShopManager
         // knives are cleared.
         if (playerKnifePos.childCount != 0)
             for (int i = 0; i < playerKnifePos.childCount; i++)
-                Destroy(playerKnifePos.transform.GetChild(i).gameObject);
+                Destroy(playerKnifePos.GetChild(i).gameObject);
         currentKnife = Instantiate(skin.Prefab, playerKnifePos);
     }
 }
